@@ -1,0 +1,96 @@
+namespace GARRETEC.API.Framework
+{
+	/// <summary>
+	/// Summary description for Configuration.
+	/// </summary>
+	public class Configuration
+	{
+		/// <summary>
+		/// Use this encoding for serialize xml
+		/// </summary>
+		public static System.Text.Encoding Encoding = System.Text.Encoding.UTF8;
+
+		/// <summary>
+		/// If true, api will clear temp directories in process.
+		/// If false, api will start separate dispatcher thread 
+		/// which will clear temp direcoties.
+		/// </summary>
+        public static bool ClearTempDirectoriesInProcess = false;
+
+		public static string TempStorageFolder
+		{
+			get
+			{
+				try
+				{
+					return System.Configuration.ConfigurationManager.AppSettings["TempStorageFolder"];
+				}
+				catch
+				{
+					throw new System.Exception("Set TempStorageFolder in Web.config file");
+				}
+			}
+		}
+
+		public static int SessionTime
+		{
+			get
+			{
+				try
+				{
+					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SessionTime"]);
+				}
+				catch
+				{
+					throw new System.Exception("Set SessionTime in Web.config file");
+				}
+			}
+		}
+
+		public static int FileChunkSize
+		{
+			get
+			{
+				try
+				{
+					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["FileChunkSize"]);
+				}
+				catch
+				{
+					throw new System.Exception("Set FileChunkSize in Web.config file");
+				}
+			}
+		}
+
+		public static int MaxFileChunkSize
+		{
+			get
+			{
+				try
+				{
+					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MaxFileChunkSize"]);
+				}
+				catch
+				{
+					throw new System.Exception("Set MaxFileChunkSize in Web.config file");
+				}
+			}
+		}
+
+		public static string Connection
+		{
+			get
+			{
+				try
+				{
+					return System.Configuration.ConfigurationManager.AppSettings["BMSConnectionString"];
+				}
+				catch
+				{
+					throw new System.Exception("Set BMSConnectionString in Web.config file");
+				
+				}
+			}
+		}
+	}
+}

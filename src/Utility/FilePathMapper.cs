@@ -1,0 +1,38 @@
+using System;
+using System.Configuration;
+
+namespace GARRETEC.API.Utility
+{
+	/// <summary>
+	/// Maps file object to path
+	/// </summary>
+	public class FilePathMapper
+	{
+		/// <summary>
+		/// Config part of UploadFilesPath
+		/// </summary>
+		public static string UploadFilesPath
+		{
+			get
+			{
+				try
+				{
+					return ConfigurationSettings.AppSettings["UploadFilesPath"];
+				}
+				catch
+				{ 
+					throw new Exception("Set UploadFilesPath in Web.config file");
+				}
+			}
+		}
+
+		/// <summary>
+		/// Method returns file path by FileInfo object.
+		/// Full path to files
+		/// </summary>
+		public static string GetFileDir(IFileHolder holder)
+		{
+			return string.Format(@"{0}\{1}", UploadFilesPath, holder.FileTable);
+		}
+	}
+}
