@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using GARRETEC.API.Framework;
-using GARRETEC.Business.Actions;
 
 namespace GARRETEC.API
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using GARRETEC.DB;
 using System.Collections;
-using FrontendSession;
 using GARRETEC.FSEIntegration;
 
 namespace GARRETEC.API.Entity

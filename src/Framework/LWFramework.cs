@@ -7,28 +7,15 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using log4net;
-using FSESystem.FseUtil;
-using GARRETEC.FSEIntegration;
-using DbProviderFactories = GARRETEC.Data.DbProviderFactories;
 
 
 
-using BusinessLogic.Utility;
-using BusinessLogic.WorkflowStep;
-using BusinessLogic.Authentication;
 using System.IO.Compression;
-using GARRETEC.Data;
-using workflowstep = GARRETEC.Data.EntityModels.workflowstep;
 
-using DBProvider;
 using GARRETEC.API.Entity;
-using GARRETEC.API.TranslationMemory;
 
-using GARRETEC.API.ProcessCommon.ClientOAService;
 
-using BusinessLogic.OAS;
 using System.ServiceModel;
-using GARRETEC.API.ProcessCommon.ExchangeFileService;
 using log4net.Config;
 using System.Xml.Serialization;
 

@@ -1,6 +1,5 @@
 using System;
 using GARRETEC.API.Actions;
-using GARRETEC.FSEIntegration.Utility;
 using GARRETEC.API.Framework;
 using GARRETEC.DB;
 using System.Data.SqlClient;

@@ -1,6 +1,6 @@
 namespace GARRETEC.API.InternalActions
 {
-	public class SynchronizeTMXRequest : GARRETEC.API.Framework.AuthenticationRequest
+	public class SynchronizeTMXRequest : GARRETEC.API.AuthenticationRequest
 	{
 		public int JobId;
 		public string FileName;

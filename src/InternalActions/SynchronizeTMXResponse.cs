@@ -1,10 +1,8 @@
 using GARRETEC.API.Actions;
-using GARRETEC.FSEIntegration.Utility;
 using GARRETEC.API.Framework;
 using GARRETEC.DB;
 using System.Data.SqlClient;
 using System.Web.Services;
-using RWS;
 using log4net;
 
 

@@ -2,15 +2,8 @@ using System.Data.Sql;
 using System.Data.SqlClient;
 using log4net;
 
-using BusinessLogic.OAS;
-using BusinessLogic.WorkflowStep;
-using BusinessLogic.Project;
-using SessionUtility;
-using DBProvider;
 using GARRETEC.API.Entity;
 using GARRETEC.API.Framework;
-using BusinessLogic.Notification;
-using LWDataServiceUtil;
 namespace GARRETEC.API.Managers
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using GARRETEC.API.Framework;
 using System.ServiceModel;
-using GARRETEC.API.Actions.GetAssert;
 using log4net;
 namespace GARRETEC.API.InternalActions.GetAssignmentStatus
 {

@@ -1,0 +1,6 @@
+namespace GARRETEC.API.InternalActions.AddTerms
+{
+    public class AddTermsResponse : BaseResponse
+    {
+    }
+}
