@@ -1,5 +1,6 @@
 // Stand-in for the maker's GARRETEC.DB library (not available here): DBProvider runs commands through
 // System.Data.SqlClient on the BMSConnectionString setting.
+using System;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
@@ -81,35 +82,31 @@ namespace GARRETEC.DB
 
         public int ExecuteNonQuery(string commandText, CommandType commandType, params SqlParameter[] parameters)
         {
-            bool wasOpen = connection.State == ConnectionState.Open;
-            OpenConnection();
-            try
-            {
-                return CreateCommand(commandText, commandType, parameters).ExecuteNonQuery();
-            }
-            finally
-            {
-                if (!wasOpen) connection.Close();
-            }
+            return Run(CreateCommand(commandText, commandType, parameters), command => command.ExecuteNonQuery());
         }
 
         public object ExecuteScalar(string commandText, CommandType commandType, params SqlParameter[] parameters)
         {
-            bool wasOpen = connection.State == ConnectionState.Open;
-            OpenConnection();
-            try
-            {
-                return CreateCommand(commandText, commandType, parameters).ExecuteScalar();
-            }
-            finally
-            {
-                if (!wasOpen) connection.Close();
-            }
+            return Run(CreateCommand(commandText, commandType, parameters), command => command.ExecuteScalar());
         }
 
         public void ExecuteScalar(string commandText, CommandType commandType, ref object result, params SqlParameter[] parameters)
         {
             result = ExecuteScalar(commandText, commandType, parameters);
+        }
+
+        private T Run<T>(SqlCommand command, Func<SqlCommand, T> execute)
+        {
+            bool wasOpen = connection.State == ConnectionState.Open;
+            OpenConnection();
+            try
+            {
+                return execute(command);
+            }
+            finally
+            {
+                if (!wasOpen) connection.Close();
+            }
         }
 
         private SqlCommand CreateCommand(string commandText, CommandType commandType, SqlParameter[] parameters)

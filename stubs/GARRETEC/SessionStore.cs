@@ -33,7 +33,7 @@ namespace GARRETEC.Stubs
         /// <summary>
         /// The row of a session used within the last timeout minutes, or null.
         /// </summary>
-        protected static DataRow Load(string procedure, string sessionId, string connectionString, int timeout)
+        internal static DataRow Load(string procedure, string sessionId, string connectionString, int timeout)
         {
             DataTable table = new DataTable();
             using (SqlConnection connection = new SqlConnection(connectionString))
@@ -56,19 +56,14 @@ namespace GARRETEC.Frontend.FrontendSession
         internal mySession(DataRow row) : base(row)
         {
         }
-
-        internal static mySession Load(string sessionId, string connectionString, int timeout)
-        {
-            DataRow row = Load("bms_spLoadFrontendSession", sessionId, connectionString, timeout);
-            return row == null ? null : new mySession(row);
-        }
     }
 
     public class SessionPersistence
     {
         public mySession LoadSession(string sessionId, string connectionString, int timeout)
         {
-            return mySession.Load(sessionId, connectionString, timeout);
+            DataRow row = GARRETEC.Stubs.SessionValues.Load("bms_spLoadFrontendSession", sessionId, connectionString, timeout);
+            return row == null ? null : new mySession(row);
         }
     }
 }
@@ -80,19 +75,14 @@ namespace GARRETEC.SessionUtility
         internal mySession(DataRow row) : base(row)
         {
         }
-
-        internal static mySession Load(string sessionId, string connectionString, int timeout)
-        {
-            DataRow row = Load("bms_spLoadBMSSession", sessionId, connectionString, timeout);
-            return row == null ? null : new mySession(row);
-        }
     }
 
     public class SessionPersistence
     {
         public mySession LoadSession(string sessionId, string connectionString, int timeout)
         {
-            return mySession.Load(sessionId, connectionString, timeout);
+            DataRow row = GARRETEC.Stubs.SessionValues.Load("bms_spLoadBMSSession", sessionId, connectionString, timeout);
+            return row == null ? null : new mySession(row);
         }
     }
 }
