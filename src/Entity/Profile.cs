@@ -9,7 +9,6 @@ namespace GARRETEC.API.Entity
     /// </summary>
     [Serializable]
     [DataContract]
-    [KnownType(typeof(UserProfile))]
     [XmlInclude(typeof(UserProfile))]
     public class Profile
     {
