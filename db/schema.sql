@@ -405,10 +405,16 @@ END //
 -- Pairs of terms of one family of the company, in the source and the target language.
 CREATE PROCEDURE bms_API_spGetTermTranslations(p_CompanyID INT, p_SourceLanguageID INT, p_TargetLanguageID INT)
 BEGIN
-    SELECT s.ID AS SourceID, s.Term AS SourceTerm, t.ID AS TargetID, t.Term AS TargetTerm, f.GroupID
+    SELECT s.ID AS SourceID, s.Term AS SourceTerm, s.IsValid AS SourceIsValid, s.Approved AS SourceApproved,
+        s.Note AS SourceNote, s.DateCreated AS SourceDateCreated, s.LanguageID AS SourceLanguageID, sl.LanguageName AS SourceLanguageName,
+        t.ID AS TargetID, t.Term AS TargetTerm, t.IsValid AS TargetIsValid, t.Approved AS TargetApproved,
+        t.Note AS TargetNote, t.DateCreated AS TargetDateCreated, t.LanguageID AS TargetLanguageID, tl.LanguageName AS TargetLanguageName,
+        f.GroupID
     FROM TermFamilies f
     JOIN Terms s ON s.GroupID = f.GroupID AND s.LanguageID = p_SourceLanguageID
     JOIN Terms t ON t.GroupID = f.GroupID AND t.LanguageID = p_TargetLanguageID
+    LEFT JOIN Languages sl ON sl.LanguageID = s.LanguageID
+    LEFT JOIN Languages tl ON tl.LanguageID = t.LanguageID
     WHERE f.CompanyID = p_CompanyID
     ORDER BY s.ID, t.ID;
 END //

@@ -103,6 +103,9 @@ namespace GARRETEC.API.Tests
             GetTermTranslationsRequest request = new GetTermTranslationsRequest { SessionId = Login(), CompanyId = 1, SourceLanguageId = 1, TargetLanguageId = 2 };
             List<TermTranslation> translations = Call<GetTermTranslationsResponse>("GetTermTranslations", request).TermTranslations;
             Assert.Equal(new[] { "contract=Vertrag", "invoice=Rechnung", "delivery=Lieferung" }.OrderBy(s => s), translations.Select(t => t.SourceTerm.Value + "=" + t.TargetTerm.Value).OrderBy(s => s));
+            Term valid = translations.First().SourceTerm, invalid = translations.Last().TargetTerm;
+            Assert.Equal("contract English True True legal", valid.Value + " " + valid.Language.LanguageName + " " + valid.IsValid + " " + valid.IsApproved + " " + valid.Note);
+            Assert.Equal("Lieferung German False", invalid.Value + " " + invalid.Language.LanguageName + " " + invalid.IsValid);
         }
 
         [Fact]

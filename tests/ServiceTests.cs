@@ -210,9 +210,10 @@ namespace GARRETEC.API.Tests
         [Fact]
         public void GetTermsFindsTheCompanysTermsInTheTextIgnoringCase()
         {
-            GetTermsRequest request = new GetTermsRequest { SessionId = Login(), Term = "Please sign the CONTRACT.", SourceLanguageId = 1, TargetLanguageId = 2 };
-            TermTranslation found = Soap.Call<GetTermsResponse>("Service", "GetTerms", request).TermTranslations.Single();
-            Assert.Equal("contract Vertrag", found.SourceTerm.Value + " " + found.TargetTerm.Value);
+            GetTermsRequest request = new GetTermsRequest { SessionId = Login(), Term = "Please sign the CONTRACT before delivery.", SourceLanguageId = 1, TargetLanguageId = 2 };
+            TermTranslation[] found = Soap.Call<GetTermsResponse>("Service", "GetTerms", request).TermTranslations.ToArray();
+            Assert.Equal("contract Vertrag, delivery Lieferung", string.Join(", ", found.Select(t => t.SourceTerm.Value + " " + t.TargetTerm.Value)));
+            Assert.Equal("Vertrag German True, Lieferung German False", string.Join(", ", found.Select(t => t.TargetTerm.Value + " " + t.TargetTerm.Language.LanguageName + " " + t.TargetTerm.IsValid)));
             request.Term = "nothing to see";
             Assert.Empty(Soap.Call<GetTermsResponse>("Service", "GetTerms", request).TermTranslations);
         }

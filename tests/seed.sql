@@ -43,5 +43,5 @@ INSERT INTO Terms (ID, GroupID, LanguageID, Term, Note, IsValid, Approved) VALUE
     (1, 1, 1, 'contract', 'legal', TRUE, TRUE), (2, 1, 2, 'Vertrag', NULL, TRUE, FALSE),
     (3, 2, 1, 'invoice', NULL, TRUE, FALSE), (4, 2, 2, 'Rechnung', NULL, TRUE, FALSE),
     (5, 3, 1, 'contract', NULL, TRUE, FALSE), (6, 3, 2, 'Kontrakt', NULL, TRUE, FALSE),
-    (7, 4, 1, 'delivery', NULL, TRUE, FALSE), (8, 4, 2, 'Lieferung', NULL, TRUE, FALSE),
+    (7, 4, 1, 'delivery', NULL, TRUE, FALSE), (8, 4, 2, 'Lieferung', NULL, FALSE, FALSE),
     (9, 5, 1, 'delivery', NULL, TRUE, FALSE), (10, 5, 2, 'Lieferung', NULL, TRUE, FALSE);

@@ -42,17 +42,26 @@ namespace GARRETEC.API.Entity
             foreach (DataRow row in dt.Rows)
             {
                 TermTranslation translation = new TermTranslation();
-                translation.SourceTerm = new Term();
-                translation.SourceTerm.ID = (int)row["SourceID"];
-                translation.SourceTerm.GroupID = (int)row["GroupID"];
-                translation.SourceTerm.Value = (string)row["SourceTerm"];
-                translation.TargetTerm = new Term();
-                translation.TargetTerm.ID = (int)row["TargetID"];
-                translation.TargetTerm.GroupID = (int)row["GroupID"];
-                translation.TargetTerm.Value = (string)row["TargetTerm"];
+                translation.SourceTerm = ReadTerm(row, "Source");
+                translation.TargetTerm = ReadTerm(row, "Target");
                 result.Add(translation);
             }
             return result;
+        }
+
+        /// <summary>
+        /// The term whose columns carry the given prefix (Source or Target), built as GetTermsListByIdsListAction builds one.
+        /// </summary>
+        private static Term ReadTerm(DataRow row, string prefix)
+        {
+            return new Term(Convert.ToInt32(row[prefix + "ID"]),
+                            Convert.ToInt32(row["GroupID"]),
+                            Convert.ToBoolean(row[prefix + "IsValid"]),
+                            Convert.ToBoolean(row[prefix + "Approved"]),
+                            row[prefix + "Term"].ToString(),
+                            row[prefix + "Note"].ToString(),
+                            Convert.ToDateTime(row[prefix + "DateCreated"]),
+                            new Language(Convert.ToInt32(row[prefix + "LanguageID"]), row[prefix + "LanguageName"].ToString()));
         }
     }
 }
