@@ -100,7 +100,7 @@ CREATE TABLE CustomerJobs (
     ClientGuid CHAR(36),
     EnableAgitoTranslate INT NOT NULL DEFAULT 0,
     EnforceAgitoTranslate INT NOT NULL DEFAULT 0,
-    FullServiceCompanyID INT NOT NULL DEFAULT 0,
+    FullServiceCompanyID INT,
     Status INT NOT NULL DEFAULT 1,
     Price DECIMAL(12, 2),
     Currency VARCHAR(3) NOT NULL DEFAULT 'EUR',
@@ -278,10 +278,10 @@ END //
 
 CREATE PROCEDURE bms_API_spGetOrder(p_OrderID INT)
 BEGIN
-    SELECT JobID AS JobId, SubTypeId, PrimaryWorkAreaId, IFNULL(Economy_ProductID, 0) AS Economy_ProductID, CompanyID, CustomerID,
+    SELECT JobID AS JobId, SubTypeId, PrimaryWorkAreaId, Economy_ProductID, CompanyID, CustomerID,
         AccountID, NumberOfWords, SourceLanguageID, TargetLanguageID, TextTypeID, Description, Comment, IFNULL(Note, '') AS Note,
         Reference, SendOffer, Advertising, `Offset`, LWFullService, DeliverDate, EnableAgitoTranslate, EnforceAgitoTranslate,
-        FullServiceCompanyID, IFNULL(FSJobID, 0) AS ParentJobID, Status
+        FullServiceCompanyID, FSJobID AS ParentJobID, Status
     FROM CustomerJobs WHERE JobID = p_OrderID;
 END //
 

@@ -150,9 +150,10 @@ namespace GARRETEC.API.Tests
             string session = Login();
             Upload(session, "small.txt", new byte[] { 3, 1, 4 });
             Guid guid = Call<UploadDeliveryResponse>("UploadDelivery", new UploadDeliveryRequest { SessionId = session, FileName = "small.txt", JobId = 104 }).GuidFileId;
-            DownloadFileByGuidResponse response = Call<DownloadFileByGuidResponse>("DownloadFileByGuid", new DownloadFileByGuidRequest { SessionId = Login(), FileGUID = guid });
+            DownloadFileByGuidResponse response = Call<DownloadFileByGuidResponse>("DownloadFileByGuid", new DownloadFileByGuidRequest { SessionId = session, FileGUID = guid });
             Assert.Equal(new byte[] { 3, 1, 4 }, response.Data);
             Assert.Equal(3, response.Downloaded);
+            Assert.True(File.Exists(TempStorage + session + "/small.txt"));
         }
 
         [Fact]

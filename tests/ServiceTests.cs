@@ -46,7 +46,7 @@ namespace GARRETEC.API.Tests
         {
             string session = Login();
             Assert.Empty(Soap.Call<GetProjectsDataResponse>("Service", "GetProjectsData", new GetProjectsDataRequest { SessionId = session }).Errors);
-            Assert.Throws<InvalidOperationException>(() => Soap.Call<StartSessionResponse>("Service", "StartSession", new StartSessionRequest { UserName = "alice", UserPassword = "wrong" }));
+            Assert.Equal(ErrorCodes.UnhandledException, Soap.Call<StartSessionResponse>("Service", "StartSession", new StartSessionRequest { UserName = "alice", UserPassword = "wrong" }).Errors.Single().Code);
         }
 
         [Fact]
@@ -79,7 +79,7 @@ namespace GARRETEC.API.Tests
             Assert.Equal(3, Upload(session, "doc.txt", new byte[] { 1, 2, 3 }).UploadedSize);
             Assert.Equal(5, Upload(session, "doc.txt", new byte[] { 4, 5 }).UploadedSize);
             Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, File.ReadAllBytes(TempStorage + session + "/doc.txt"));
-            Assert.Throws<InvalidOperationException>(() => Upload(session, "../escape.txt", new byte[] { 1 }));
+            Assert.Equal(ErrorCodes.UnhandledException, Upload(session, "../escape.txt", new byte[] { 1 }).Errors.Single().Code);
             Assert.False(File.Exists(TempStorage + "escape.txt"));
         }
 
@@ -109,6 +109,21 @@ namespace GARRETEC.API.Tests
             Assert.Equal(0L, Convert.ToInt64(Db.Scalar("select count(*) from JobFiles where JobID = @p0", response.AssignmentId)));
             Assert.Equal("2:1>2,3:2>1", Db.Scalar("select group_concat(concat(SubTypeId, ':', SourceLanguageID, '>', TargetLanguageID) order by JobID) from CustomerJobs where FSJobID = @p0", response.AssignmentId));
             Assert.Equal(1, Db.Scalar("select CompanyID from CustomerJobs where JobID = @p0", response.AssignmentId));
+        }
+
+        [Fact]
+        public void ConcurrentCreateAssignmentsEachGetTheirOwnOrder()
+        {
+            string session = Login();
+            int[] ids = new int[8];
+            System.Threading.Tasks.Parallel.For(0, ids.Length, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = ids.Length }, i =>
+            {
+                CreateAssignmentRequest request = Assignment(session);
+                request.Description = "parallel " + i;
+                ids[i] = Soap.Call<CreateAssignmentResponse>("Service", "CreateAssignment", request).AssignmentId;
+            });
+            for (int i = 0; i < ids.Length; i++)
+                Assert.Equal("parallel " + i, Db.Scalar("select Description from CustomerJobs where JobID = @p0", ids[i]));
         }
 
         [Fact]

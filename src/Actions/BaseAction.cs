@@ -64,8 +64,10 @@ namespace GARRETEC.API.Actions
                         resp.Errors.Add(error);
                     }
                     else
+                    {
                         wrapException(ex.Message, ex);
-                    throw ex;
+                        throw;
+                    }
                 }
 			}
             else

@@ -62,9 +62,16 @@ namespace GARRETEC.API.Actions
             else
                 file = File.Create(filePath);
 
-            // A null FileData throws here, after the file has already been created or opened.
-            file.Write(request.FileData, 0, request.FileData.Length);
-            file.Close();
+            // A null FileData throws here, after the file has already been created or opened; the
+            // file is closed all the same.
+            try
+            {
+                file.Write(request.FileData, 0, request.FileData.Length);
+            }
+            finally
+            {
+                file.Close();
+            }
 
             FileInfo fileInfo = new FileInfo(filePath);
             response.UploadedSize = fileInfo.Length;

@@ -453,8 +453,9 @@ namespace GARRETEC.API.Entity
         }
 
         /// <summary>
-        /// Columns read with a plain cast throw InvalidCastException on NULL. TextTypeID maps NULL
-        /// to 0, and Comment and Reference map NULL to null.
+        /// Columns read with a plain cast throw InvalidCastException on NULL. TextTypeID and
+        /// Economy_ProductID map NULL to 0, Comment and Reference map NULL to null, and the flag and
+        /// id columns read after DeliverDate keep their defaults on NULL.
         /// </summary>
         private static Order ReadOrder(IDataRecord dataRecord)
         {
@@ -463,7 +464,7 @@ namespace GARRETEC.API.Entity
             order.Id = (int)dataRecord["JobId"];
             order.SubTypeId = (int)dataRecord["SubTypeId"];
             order.PrimaryWorkAreaId = (int)dataRecord["PrimaryWorkAreaId"];
-            order.EconomyProductId = (int)dataRecord["Economy_ProductID"];
+            order.EconomyProductId = (dataRecord["Economy_ProductID"] == DBNull.Value) ? 0 : (int)dataRecord["Economy_ProductID"];
             order.CompanyId = (int)dataRecord["CompanyID"];
             order.CustomerId = (int)dataRecord["CustomerID"];
             order.AccountId = (int)dataRecord["AccountID"];
@@ -485,28 +486,28 @@ namespace GARRETEC.API.Entity
 
             // The remaining flag columns are read as int; any value above 0 means true, and 0 or
             // below means false.
-            if(dataRecord["EnableAgitoTranslate"] != null)
+            if(dataRecord["EnableAgitoTranslate"] != DBNull.Value)
             {
                 int EnableAgitoTranslate = (int)dataRecord["EnableAgitoTranslate"];
                 order.EnableAgitoTranslate = (EnableAgitoTranslate <= 0) ? false : true;
             }
 
-            if (dataRecord["EnforceAgitoTranslate"] != null)
+            if (dataRecord["EnforceAgitoTranslate"] != DBNull.Value)
             {
                 int EnforceAgitoTranslate = (int)dataRecord["EnforceAgitoTranslate"];
                 order.EnforceAgitoTranslate = (EnforceAgitoTranslate <= 0) ? false : true;
             }
 
-            if (dataRecord["FullServiceCompanyID"] != null)
+            if (dataRecord["FullServiceCompanyID"] != DBNull.Value)
                 order.FullServiceCompanyId = (int)dataRecord["FullServiceCompanyID"];
 
-            if (dataRecord["FullServiceCompanyID"] != null)
+            if (dataRecord["FullServiceCompanyID"] != DBNull.Value)
                 order.FullServiceCompanyId = (int)dataRecord["FullServiceCompanyID"];
 
-            if (dataRecord["ParentJobID"] != null)
+            if (dataRecord["ParentJobID"] != DBNull.Value)
                 order.ParentJobId = (int)dataRecord["ParentJobID"];
 
-            if (dataRecord["Status"] != null)
+            if (dataRecord["Status"] != DBNull.Value)
                 order.Status = (int)dataRecord["Status"];
 
             return order;

@@ -20,48 +20,56 @@ namespace GARRETEC.API.Entity
         private DateTime _dateCreated;
         private Language _language;
 
+        [DataMember]
         public int ID
         {
             get { return _id; }
             set { _id = value; }
         }
 
+        [DataMember]
         public int GroupID
         {
             get { return _groupId; }
             set { _groupId = value; }
         }
 
+        [DataMember]
         public bool IsValid
         {
             get { return _isValid; }
             set { _isValid = value; }
         }
 
+        [DataMember]
         public bool IsApproved
         {
             get { return _isApproved; }
             set { _isApproved = value; }
         }
 
+        [DataMember]
         public string Value
         {
             get { return _value; }
             set { _value = value; }
         }
 
+        [DataMember]
         public string Note
         {
             get { return _note; }
             set { _note = value; }
         }
 
+        [DataMember]
         public DateTime DateCreated
         {
             get { return _dateCreated; }
             set { _dateCreated = value; }
         }
 
+        [DataMember]
         public Language Language
         {
             get { return _language; }

@@ -24,7 +24,7 @@ namespace GARRETEC.API.Framework
         /// Gets the file guid by file id.
         /// </summary>
         /// <param name="fileId">The file id.</param>
-        /// <returns></returns>
+        /// <returns>Guid.Empty when no file has that id.</returns>
         public static Guid GetFileGuidByFileId(int fileId)
         {
             string query = @"
@@ -37,7 +37,7 @@ select Guid from Files  Where Id = @FileId
                 sqlCommand.Parameters.AddWithValue("@FileId", fileId);
                 object result = sqlCommand.ExecuteScalar();
                 con.Close();
-                return (Guid)result;
+                return result == null ? Guid.Empty : (Guid)result;
             }
         }
 

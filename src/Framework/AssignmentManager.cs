@@ -14,6 +14,7 @@ namespace GARRETEC.API.Framework
         #region fields
 
         private static ICreateAssignmentAction _action;
+        private static readonly object _createLock = new object();
 
         #endregion fields
 
@@ -40,13 +41,16 @@ namespace GARRETEC.API.Framework
 
         /// <summary>
         /// Init, Execute and the AssignmentId read go through one shared action, so concurrent
-        /// calls can interleave and read each other's id.
+        /// calls take turns: each reads its own id.
         /// </summary>
         public static int CreateAssignment(User user, CreateAssignmentRequest request, CreateAssignmentResponse response)
         {
-            Action.Init(user, request, response);
-            Action.Execute();
-            return Action.AssignmentId;
+            lock (_createLock)
+            {
+                Action.Init(user, request, response);
+                Action.Execute();
+                return Action.AssignmentId;
+            }
         }
 
         public static string GetStatus(int jobId)

@@ -1,7 +1,8 @@
 namespace GARRETEC.API.Framework
 {
 	/// <summary>
-	/// Summary description for Configuration.
+	/// Summary description for Configuration. A setting that is absent throws from its property
+	/// (null.ToString(), int.Parse(null)), and the catch names the setting.
 	/// </summary>
 	public class Configuration
 	{
@@ -23,7 +24,7 @@ namespace GARRETEC.API.Framework
 			{
 				try
 				{
-					return System.Configuration.ConfigurationManager.AppSettings["TempStorageFolder"];
+					return System.Configuration.ConfigurationManager.AppSettings["TempStorageFolder"].ToString();
 				}
 				catch
 				{
@@ -38,7 +39,7 @@ namespace GARRETEC.API.Framework
 			{
 				try
 				{
-					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SessionTime"]);
+					return int.Parse(System.Configuration.ConfigurationManager.AppSettings["SessionTime"]);
 				}
 				catch
 				{
@@ -53,7 +54,7 @@ namespace GARRETEC.API.Framework
 			{
 				try
 				{
-					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["FileChunkSize"]);
+					return int.Parse(System.Configuration.ConfigurationManager.AppSettings["FileChunkSize"]);
 				}
 				catch
 				{
@@ -68,7 +69,7 @@ namespace GARRETEC.API.Framework
 			{
 				try
 				{
-					return System.Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["MaxFileChunkSize"]);
+					return int.Parse(System.Configuration.ConfigurationManager.AppSettings["MaxFileChunkSize"]);
 				}
 				catch
 				{
@@ -83,7 +84,7 @@ namespace GARRETEC.API.Framework
 			{
 				try
 				{
-					return System.Configuration.ConfigurationManager.AppSettings["BMSConnectionString"];
+					return System.Configuration.ConfigurationManager.AppSettings["BMSConnectionString"].ToString();
 				}
 				catch
 				{

@@ -67,7 +67,9 @@ namespace GARRETEC.API.InternalActions
 
 						fs.Close();
 						File.Delete(localFilePath);
-						Directory.Delete(sessionDownloadFolder);
+						// The session folder may still hold its uploads or other downloads.
+						if (Directory.GetFileSystemEntries(sessionDownloadFolder).Length == 0)
+							Directory.Delete(sessionDownloadFolder);
 					}
 				}
 			}

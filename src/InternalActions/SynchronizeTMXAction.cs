@@ -63,6 +63,7 @@ namespace GARRETEC.API.InternalActions
             
             GARRETEC.API.TMService.ServiceSoapClient service = new GARRETEC.API.TMService.ServiceSoapClient();
             service.SynchronizeTMXToMemoQ(job.CompanyID, job.SourceLanguageID, job.TargetLanguageID);
+            service.Close();
         }
 
         public override ActionType Action
@@ -88,12 +89,18 @@ namespace GARRETEC.API.InternalActions
             SqlParameter id = new SqlParameter("@id", SqlDbType.Int);
             id.Direction = ParameterDirection.Output;            
             SqlParameter tmxguid = new SqlParameter("@TMXGuid", ((ResourceInfo)tmdb).Guid != Guid.Empty ? ((ResourceInfo)tmdb).Guid : (object)DBNull.Value);
-            prov.ExecuteNonQuery("bms_spAddTMDatabase", CommandType.StoredProcedure, id,
-                new SqlParameter("@TUcount", tmdb.TUCount), tmxguid,
-                new SqlParameter("@sourcelanguageid", tmdb.SourceLanguageID),
-                new SqlParameter("@targetlanguageid", tmdb.TargetLanguageID),
-                new SqlParameter("@companyid", tmdb.CompanyID));
-            prov.CloseConnection();
+            try
+            {
+                prov.ExecuteNonQuery("bms_spAddTMDatabase", CommandType.StoredProcedure, id,
+                    new SqlParameter("@TUcount", tmdb.TUCount), tmxguid,
+                    new SqlParameter("@sourcelanguageid", tmdb.SourceLanguageID),
+                    new SqlParameter("@targetlanguageid", tmdb.TargetLanguageID),
+                    new SqlParameter("@companyid", tmdb.CompanyID));
+            }
+            finally
+            {
+                prov.CloseConnection();
+            }
             tmdb.ID = Convert.ToInt32(id.Value);
         }
 

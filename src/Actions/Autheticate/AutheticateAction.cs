@@ -78,9 +78,11 @@ namespace GARRETEC.API.Actions.Autheticate
                 GARRETEC.SessionUtility.mySession mysesBMS = sessionBMS.LoadSession(request.SessionID, dbprovider.DBConnection.ConnectionString, 180);
                 if (mysesBMS == null || string.IsNullOrEmpty(mysesBMS["userid"]))
                 {
-                    // Reassigns only the local parameter; the caller's response object is left
-                    // unchanged, profile still null.
-                    response = null;
+                    // Neither store knows the session: the response says so, profile still null.
+                    Error error = new Error();
+                    ExceptionHandlingManager.InitError(error, ErrorCodes.WrongSessionIdentifier);
+                    error.Message = String.Format(error.Message, request.SessionID);
+                    response.Errors.Add(error);
                 }
                 else
                 {

@@ -36,7 +36,9 @@ namespace GARRETEC.API.InternalActions.TermFamily
                 foreach (DataRow row in family.Rows)
                     termIds.Add(Convert.ToInt32(row["ID"]));
             }
-            response.TermsInFamily = new GetTermsListByIdsListAction().Execute(new GetTermsListByIdsListRequest(termIds)).Terms;
+            GetTermsListByIdsListResponse terms = new GetTermsListByIdsListAction().Execute(new GetTermsListByIdsListRequest(termIds));
+            response.Errors.AddRange(terms.Errors);
+            response.TermsInFamily = terms.Terms;
         }
     }
 }

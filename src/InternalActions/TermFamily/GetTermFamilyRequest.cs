@@ -24,6 +24,7 @@ namespace GARRETEC.API.InternalActions.TermFamily
 		
 		public GetTermFamilyRequest(int termId)
 		{
+			TermId = termId;
 		}
 	}
 }
