@@ -32,8 +32,9 @@ namespace GARRETEC.API.Managers
 
 		#region - Private members -
 		/// <summary>
-		/// Proxy object for the memoQ TM server web services.
+		/// Proxy object for the memoQ TM server web services; each thread (request) has its own.
 		/// </summary>
+		[ThreadStatic]
 		private static TMServiceClient proxy = null;
 		#endregion
 
@@ -130,8 +131,11 @@ namespace GARRETEC.API.Managers
 				//start import process
 				Guid xport = proxy.BeginChunkedTMXImport(db.Guid);
 
+				//'downgrade' <tuv lang=> into <tuv xml:lang=> so the file can be uploaded to memoQ server.
+				//The whole file at once, so that no tag is split by a chunk boundary.
+				Stream reader = new MemoryStream(ReplaceCodes(db, new BinaryReader(sr.BaseStream).ReadBytes((int)sr.BaseStream.Length), true));
+
 				//read chunk by chunk until reach the end of the file.
-				Stream reader = sr.BaseStream;
 				while (reader.Length > bytesSend)
 				{
 					if (reader.Length - bytesSend > C_CHANK_SIZE)
@@ -147,9 +151,6 @@ namespace GARRETEC.API.Managers
 						reader.Read(chank, 0, sizeToEnd);
 						bytesSend += sizeToEnd;
 					}
-
-					//'downgrade' <tuv lang=> into <tuv xml:lang=> so the file can be uploaded to memoQ server.
-					chank = ReplaceCodes(db, chank, true);
 
 					proxy.AddNextTMXChunk(xport, chank);
 				}
@@ -315,6 +316,10 @@ namespace GARRETEC.API.Managers
 		private static void InitProxy()
 		{
 			log.Debug("Call static private method TMServerCalls.InitProxy(...).");
+
+			// The previous proxy of this thread has done its work: release its channel.
+			if (proxy != null)
+				proxy.Abort();
 
 			BasicHttpBinding binding = new BasicHttpBinding();
 			//#4109. The max size of the file uploaded to memoQ is expanded up to 100Mb.

@@ -50,8 +50,8 @@ namespace GARRETEC.API.Utility
                 fileHeader = @"<meta http-equiv=""Content-Type"" content=""text/html; charset=windows-1252"">";
             }
 
-            UnicodeEncoding uniEncoding = new UnicodeEncoding();
-            int fileSize = uniEncoding.GetByteCount(fileBody);
+            Encoding fileEncoding = System.Text.Encoding.GetEncoding("windows-1252");
+            int fileSize = fileEncoding.GetByteCount(fileHeader + fileBody);
 
             DBProvider db = new DBProvider();
             db.OpenConnection();
@@ -68,9 +68,9 @@ namespace GARRETEC.API.Utility
 
                 newFileName = (context != null) ? newFileName : newFileName.Replace(fileName, fileIdParam.Value.ToString());
 
-                using (StreamWriter fs = new StreamWriter(newFileName, false, System.Text.Encoding.GetEncoding("windows-1252")))
+                using (StreamWriter fs = new StreamWriter(newFileName, false, fileEncoding))
                 {
-                    fileBody = fileBody + fileHeader;
+                    fileBody = fileHeader + fileBody;
                     fs.Write(fileBody);
                 }
 
@@ -176,9 +176,10 @@ namespace GARRETEC.API.Utility
                 DBProvider db = new DBProvider();
                 db.OpenConnection();
                 db.BeginTransaction();
-                int fileId = SaveFileToDB(fileName, fileSize, TableName, holderId, userID, db);
+                int fileId = 0;
                 try
                 {
+                    fileId = SaveFileToDB(fileName, fileSize, TableName, holderId, userID, db);
                     SaveFileToHD(string.Format(@"{0}\{1}", storePath, fileId), fileBody, fileSize);
                     db.Commit();
                     }
@@ -217,8 +218,14 @@ namespace GARRETEC.API.Utility
                 throw new Exception(fileName + " already exists.");
             }
             FileStream fileStream = File.Create(fileName);
-            fileStream.Write(FileBody, 0, fileSize);
-            fileStream.Close();
+            try
+            {
+                fileStream.Write(FileBody, 0, fileSize);
+            }
+            finally
+            {
+                fileStream.Close();
+            }
         }
 
         private static int SaveFileToDB(string fileName, int fileSize, string TableName, int holderID, int userID, DBProvider db)
@@ -268,7 +275,7 @@ namespace GARRETEC.API.Utility
         {
             string f = System.IO.Path.GetExtension(fileName);
             string eext = "unknown";
-            switch (f.Replace(".", ""))
+            switch (f.Replace(".", "").ToLower())
             {
                 case "gif":
                     eext = "gif";
@@ -484,7 +491,7 @@ namespace GARRETEC.API.Utility
                 value = values.Rows[0][i].ToString();
                 if (dc.DataType == Type.GetType("System.Double") 
                     || dc.DataType == Type.GetType("System.Decimal") 
-                    || dc.DataType == Type.GetType("System.Float"))
+                    || dc.DataType == Type.GetType("System.Single"))
                 {
                     value = value.Replace(',', '.');
                     if (value.Equals("0"))

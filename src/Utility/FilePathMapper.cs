@@ -9,7 +9,7 @@ namespace GARRETEC.API.Utility
 	public class FilePathMapper
 	{
 		/// <summary>
-		/// Config part of UploadFilesPath
+		/// Config part of UploadFilesPath; throws when the setting is absent
 		/// </summary>
 		public static string UploadFilesPath
 		{
@@ -17,7 +17,7 @@ namespace GARRETEC.API.Utility
 			{
 				try
 				{
-					return ConfigurationSettings.AppSettings["UploadFilesPath"];
+					return ConfigurationSettings.AppSettings["UploadFilesPath"].ToString();
 				}
 				catch
 				{ 

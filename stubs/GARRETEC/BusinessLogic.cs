@@ -155,6 +155,13 @@ namespace GARRETEC.BusinessLogic.TM.MemoQTMServer
 
         public ServiceEndpoint Endpoint { get; private set; }
 
+        /// <summary>
+        /// No channel to release: the TMs are in this process's memory.
+        /// </summary>
+        public void Abort()
+        {
+        }
+
         public Guid CreateAndPublish(BMSTMDatabase db)
         {
             Guid tm = Guid.NewGuid();
