@@ -8,12 +8,12 @@ namespace GARRETEC.API.Entity
     [DataContract]
     public class Language
     {
-        int lagnuageId = -1;
+        int languageId = -1;
         [DataMember(IsRequired = true)]
         public int LanguageId
         {
-            get { return lagnuageId; }
-            set { lagnuageId = value; }
+            get { return languageId; }
+            set { languageId = value; }
         }
 
         string languageName = string.Empty;

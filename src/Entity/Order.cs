@@ -47,7 +47,7 @@ namespace GARRETEC.API.Entity
         private bool lWFullService;
         private bool enableAgitoTranslate;
         private bool enforceAgitoTranslate;
-        private DateTime deliviryDate;
+        private DateTime deliveryDate;
 
         /// <summary>
         /// These five lists run in parallel: index i in each describes the same follow-up job, and
@@ -225,10 +225,10 @@ namespace GARRETEC.API.Entity
             set { invoiceText = value; }
         }
 
-        public DateTime DeliviryDate
+        public DateTime DeliveryDate
         {
-            get { return deliviryDate; }
-            set { deliviryDate = value; }
+            get { return deliveryDate; }
+            set { deliveryDate = value; }
         }
 
 
@@ -264,7 +264,7 @@ namespace GARRETEC.API.Entity
         {
             get
             {
-                DBProvider DBProvider = new DBProvider();
+                DBProvider db = new DBProvider();
 
                 SqlParameter feePercent = new SqlParameter("@feePercent", SqlDbType.Float);
                 feePercent.Direction = ParameterDirection.Output;
@@ -276,7 +276,7 @@ namespace GARRETEC.API.Entity
                 mode
 			                                                };
 
-                DBProvider.ExecuteNonQuery("bms_API_spGetOrderFeePercent", CommandType.StoredProcedure, sqlParams);
+                db.ExecuteNonQuery("bms_API_spGetOrderFeePercent", CommandType.StoredProcedure, sqlParams);
 
                 // Unboxing throws InvalidCastException if the procedure leaves the output as
                 // DBNull.
@@ -293,7 +293,7 @@ namespace GARRETEC.API.Entity
         /// </summary>
         public void Save()
         {
-            DBProvider DBProvider = new DBProvider();
+            DBProvider db = new DBProvider();
 
             // The key the procedure assigns comes back through this output parameter and is copied
             // into Id once the call returns.
@@ -332,7 +332,7 @@ namespace GARRETEC.API.Entity
                                                     new SqlParameter("@wordCount", this.WordCount),
                                                     new SqlParameter("@sourceLanguageId", this.SourceLanguageId),
                                                     new SqlParameter("@TextTypeId", this.TextTypeId),
-                                                    new SqlParameter("@deliveryDate", this.DeliviryDate),
+                                                    new SqlParameter("@deliveryDate", this.DeliveryDate),
                                                     new SqlParameter("@LWFullService", this.LWFullService),
                                                     new SqlParameter("@feePercent", this.FeePercent),                                                        
                                                     new SqlParameter("@targetLanguageId", this.TargetLanguageId),
@@ -342,7 +342,7 @@ namespace GARRETEC.API.Entity
                                                     new SqlParameter("@EnforceAT", this.EnforceAgitoTranslate)
 			                                     };
 
-            DBProvider.ExecuteNonQuery("bms_API_spSaveOrder", CommandType.StoredProcedure, sqlParams);
+            db.ExecuteNonQuery("bms_API_spSaveOrder", CommandType.StoredProcedure, sqlParams);
 
             // The cast throws if the procedure never sets the output parameter.
             this.Id = (int)orderIdParam.Value;
@@ -358,13 +358,13 @@ namespace GARRETEC.API.Entity
         /// </summary>
         public void GetFullServiceStandardJobs()
         {
-            DBProvider DBProvider = new DBProvider();
+            DBProvider db = new DBProvider();
 
             SqlParameter[] sqlParams = { 
                                         new SqlParameter("@FullServiceStandardId", FullServiceStandardId),
                                         };
 
-            DataTable dt = DBProvider.ExecuteSelect("bms_API_spGetFullServiceStandardJobs", CommandType.StoredProcedure, sqlParams);
+            DataTable dt = db.ExecuteSelect("bms_API_spGetFullServiceStandardJobs", CommandType.StoredProcedure, sqlParams);
 
 
              for (int row = 0; row < dt.Rows.Count; row++)
@@ -417,8 +417,8 @@ namespace GARRETEC.API.Entity
         {
             ArrayList children = new ArrayList();
 
-            DBProvider DBProvider = new DBProvider();
-            using (SqlDataReader dr = DBProvider.ExecuteReader("select JobID from CustomerJobs where FSJobID = @ParentJobId", CommandType.Text,
+            DBProvider db = new DBProvider();
+            using (SqlDataReader dr = db.ExecuteReader("select JobID from CustomerJobs where FSJobID = @ParentJobId", CommandType.Text,
                 new SqlParameter("@ParentJobId", ParentJobId)))
             {
                 while (dr.Read())
@@ -437,19 +437,19 @@ namespace GARRETEC.API.Entity
         /// </summary>
         public static Order GetOrder(int orderId)
         {
-            Order bcJobData = null;
-            DBProvider DBProvider = new DBProvider();
+            Order order = null;
+            DBProvider db = new DBProvider();
 
-            using (SqlDataReader dr = DBProvider.ExecuteReader("bms_API_spGetOrder", CommandType.StoredProcedure,
+            using (SqlDataReader dr = db.ExecuteReader("bms_API_spGetOrder", CommandType.StoredProcedure,
                 new SqlParameter("OrderID", orderId)))
             {
                 if (dr.Read())
                 {
-                    bcJobData = ReadOrder(dr);
+                    order = ReadOrder(dr);
                 }
             }
 
-            return bcJobData;
+            return order;
         }
 
         /// <summary>
@@ -482,7 +482,7 @@ namespace GARRETEC.API.Entity
             order.Advertising = (bool)dataRecord["Advertising"];
             order.Offset = (bool)dataRecord["Offset"];
             order.LWFullService = (bool)dataRecord["LWFullService"];
-            order.DeliviryDate = (DateTime)dataRecord["DeliverDate"];
+            order.DeliveryDate = (DateTime)dataRecord["DeliverDate"];
 
             // The remaining flag columns are read as int; any value above 0 means true, and 0 or
             // below means false.

@@ -148,7 +148,7 @@ select Guid from Files  Where Id = @FileId
             }
         }
 
-        public static int GetAPIIDBtAPICustomerGUID(Guid APICustomerGUID)
+        public static int GetAPIIDByAPICustomerGUID(Guid APICustomerGUID)
         {
             string query = @"SELECT APICustomerID FROM APICustomers WHERE APICustomerGUID = @PartnerGuid";
             using (SqlConnection con = new SqlConnection(Configuration.Connection))
@@ -270,7 +270,7 @@ select Guid from Files  Where Id = @FileId
                 new SqlParameter("@AccountID", order.AccountId),
                 new SqlParameter("@PrimaryWorkAreaID", order.PrimaryWorkAreaId),
                 new SqlParameter("@LWFullService", order.LWFullService),
-                new SqlParameter("@APICustomerID", GetAPIIDBtAPICustomerGUID(new Guid(order.PartnerGuid))));
+                new SqlParameter("@APICustomerID", GetAPIIDByAPICustomerGUID(new Guid(order.PartnerGuid))));
 
             if (result == null || result == DBNull.Value)
             {

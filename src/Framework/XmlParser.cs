@@ -23,11 +23,11 @@ namespace GARRETEC.API.Framework
             string result = string.Empty;
 
             XmlElement root = doc.DocumentElement;
-            XmlNodeList publisherNode = root.GetElementsByTagName(nodeName);
+            XmlNodeList nodes = root.GetElementsByTagName(nodeName);
 
-            if (publisherNode != null && publisherNode.Count > 0)
+            if (nodes != null && nodes.Count > 0)
             {
-                result = publisherNode.Item(0).InnerText;
+                result = nodes.Item(0).InnerText;
             }
 
             return result;

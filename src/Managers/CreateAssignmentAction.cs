@@ -40,7 +40,7 @@ namespace GARRETEC.API.Managers
             order.SendOffer = request.QuoteBeforeStart;
             order.SourceLanguageId = request.LanguageSource;
             order.TargetLanguageId = request.LanguageTarget;
-            order.DeliviryDate = request.RequiredDeliveryTime;
+            order.DeliveryDate = request.RequiredDeliveryTime;
             order.LWFullService = request.IsFullService;
             order.ReferenceNumber = request.ReferenceNumber;
             order.PrimaryWorkAreaId = request.PrimaryWorkAreaId;

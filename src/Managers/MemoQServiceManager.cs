@@ -16,10 +16,10 @@ namespace GARRETEC.API.Managers
 	{
 		#region - Private constants -
 		/// <summary>
-		/// Used to export file with length greater than <c>C_CHANK_SIZE</c> long.
+		/// Used to export file with length greater than <c>C_CHUNK_SIZE</c> long.
 		/// In this case sub part of the file will send.
 		/// </summary>
-		private const int C_CHANK_SIZE = 8000;
+		private const int C_CHUNK_SIZE = 8000;
 		#endregion
 
 
@@ -122,14 +122,14 @@ namespace GARRETEC.API.Managers
 			StreamReader sr = null;
 			TmxImportResult retVal = null;
 			int bytesSend = 0;
-			byte[] chank = null;
+			byte[] chunk = null;
 			InitProxy();
 
 			try
 			{
 				sr = new StreamReader(fileName, Encoding.GetEncoding("UTF-16"));
 				//start import process
-				Guid xport = proxy.BeginChunkedTMXImport(db.Guid);
+				Guid import = proxy.BeginChunkedTMXImport(db.Guid);
 
 				//'downgrade' <tuv lang=> into <tuv xml:lang=> so the file can be uploaded to memoQ server.
 				//The whole file at once, so that no tag is split by a chunk boundary.
@@ -138,24 +138,24 @@ namespace GARRETEC.API.Managers
 				//read chunk by chunk until reach the end of the file.
 				while (reader.Length > bytesSend)
 				{
-					if (reader.Length - bytesSend > C_CHANK_SIZE)
+					if (reader.Length - bytesSend > C_CHUNK_SIZE)
 					{
-						chank = new byte[C_CHANK_SIZE];
-						reader.Read(chank, 0, C_CHANK_SIZE);
-						bytesSend += C_CHANK_SIZE;
+						chunk = new byte[C_CHUNK_SIZE];
+						reader.Read(chunk, 0, C_CHUNK_SIZE);
+						bytesSend += C_CHUNK_SIZE;
 					}
 					else
 					{
 						int sizeToEnd = Convert.ToInt32(reader.Length - bytesSend);
-						chank = new byte[sizeToEnd];
-						reader.Read(chank, 0, sizeToEnd);
+						chunk = new byte[sizeToEnd];
+						reader.Read(chunk, 0, sizeToEnd);
 						bytesSend += sizeToEnd;
 					}
 
-					proxy.AddNextTMXChunk(xport, chank);
+					proxy.AddNextTMXChunk(import, chunk);
 				}
 
-				retVal = proxy.EndChunkedTMXImport(xport);
+				retVal = proxy.EndChunkedTMXImport(import);
 			}
 			finally
 			{
@@ -188,7 +188,7 @@ namespace GARRETEC.API.Managers
 			MemoryStream reader = null;
 			TmxImportResult retVal = null;
 			int bytesSend = 0;
-			byte[] chank = null;
+			byte[] chunk = null;
 			InitProxy();
 
 			try
@@ -199,29 +199,29 @@ namespace GARRETEC.API.Managers
 				reader = new MemoryStream(data);
 
 				//start import process
-				Guid xport = proxy.BeginChunkedTMXImport(db.Guid);
+				Guid import = proxy.BeginChunkedTMXImport(db.Guid);
 
 				//read chunk by chunk until reach the end of the file.
 				while (reader.Length > bytesSend)
 				{
-					if (reader.Length - bytesSend > C_CHANK_SIZE)
+					if (reader.Length - bytesSend > C_CHUNK_SIZE)
 					{
-						chank = new byte[C_CHANK_SIZE];
-						reader.Read(chank, 0, C_CHANK_SIZE);
-						bytesSend += C_CHANK_SIZE;
+						chunk = new byte[C_CHUNK_SIZE];
+						reader.Read(chunk, 0, C_CHUNK_SIZE);
+						bytesSend += C_CHUNK_SIZE;
 					}
 					else
 					{
 						int sizeToEnd = Convert.ToInt32(reader.Length - bytesSend);
-						chank = new byte[sizeToEnd];
-						reader.Read(chank, 0, sizeToEnd);
+						chunk = new byte[sizeToEnd];
+						reader.Read(chunk, 0, sizeToEnd);
 						bytesSend += sizeToEnd;
 					}
 
-					proxy.AddNextTMXChunk(xport, chank);
+					proxy.AddNextTMXChunk(import, chunk);
 				}
 
-				retVal = proxy.EndChunkedTMXImport(xport);
+				retVal = proxy.EndChunkedTMXImport(import);
 			}
 			finally
 			{

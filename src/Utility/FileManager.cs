@@ -273,58 +273,58 @@ namespace GARRETEC.API.Utility
 
         public static string GetFileIcon(string fileName)
         {
-            string f = System.IO.Path.GetExtension(fileName);
-            string eext = "unknown";
-            switch (f.Replace(".", "").ToLower())
+            string extension = System.IO.Path.GetExtension(fileName);
+            string icon = "unknown";
+            switch (extension.Replace(".", "").ToLower())
             {
                 case "gif":
-                    eext = "gif";
+                    icon = "gif";
                     break;
                 case "jpg":
-                    eext = "jpg";
+                    icon = "jpg";
                     break;
                 case "bmp":
-                    eext = "bmp";
+                    icon = "bmp";
                     break;
 
                 case "txt":
-                    eext = "txt";
+                    icon = "txt";
                     break;
                 case "xls":
-                    eext = "xls";
+                    icon = "xls";
                     break;
                 case "ppt":
-                    eext = "ppt";
+                    icon = "ppt";
                     break;
                 case "mdb":
-                    eext = "mdb";
+                    icon = "mdb";
                     break;
                 case "doc":
                 case "rtf":
-                    eext = "doc";
+                    icon = "doc";
                     break;
                 case "pdf":
-                    eext = "pdf";
+                    icon = "pdf";
                     break;
                 case "zip":
-                    eext = "zip";
+                    icon = "zip";
                     break;
                 case "mpg":
                 case "m1v":
                 case "mpeg":
-                    eext = "mpg";
+                    icon = "mpg";
                     break;
                 case "avi":
-                    eext = "avi";
+                    icon = "avi";
                     break;
                 case "mp3":
-                    eext = "mp3";
+                    icon = "mp3";
                     break;
                 default:
-                    eext = "unknown";
+                    icon = "unknown";
                     break;
             }
-            return "/images/icon_file_" + eext + ".gif";
+            return "/images/icon_file_" + icon + ".gif";
         }
 
         public static HolderFiles.FilesDataTable GetAttachedFiles(string TableName, int fileHolderID)

@@ -12,12 +12,12 @@ namespace GARRETEC.API.InternalActions.GetTermTranslations
 	{
 		#region Properties
 
-		List<TermTranslation> bo;
+		List<TermTranslation> termTranslations;
 
 		public List<TermTranslation> TermTranslations
 		{
-			get { return bo; }
-			set { bo = value; }
+			get { return termTranslations; }
+			set { termTranslations = value; }
 		}
 
 		#endregion
