@@ -163,7 +163,6 @@ namespace GARRETEC.API
             // Base errors come first. Every check below appends to the list and none stops early,
             // so the caller receives every failure at once.
             List<Error> error = base.Validate();
-            bool languageSource = true, languageTarget = true;
             Error e = null;
             // The test is <= 0, so it covers the -1 default, 0 from an absent member and any
             // negative id. The lookup runs only for positive ids.
@@ -175,7 +174,6 @@ namespace GARRETEC.API
                 // placeholder.
                 e.Message = string.Format(e.Message, "LanguageTarget");
                 error.Add(e);
-                languageTarget = false;
             }
             else if (!APIManager.IsLanguageExists(LanguageTarget))
             {
@@ -183,7 +181,6 @@ namespace GARRETEC.API
                 GARRETEC.API.Framework.ExceptionHandlingManager.InitError(e, ErrorCodes.WrongLanguageId);
                 e.Message = string.Format(e.Message, "Language Target");
                 error.Add(e);
-                languageTarget = false;
             }
 
             if (LanguageSource <= 0)
@@ -192,7 +189,6 @@ namespace GARRETEC.API
                 GARRETEC.API.Framework.ExceptionHandlingManager.InitError(e, ErrorCodes.RequiredField);
                 e.Message = string.Format(e.Message, "LanguageSource");
                 error.Add(e);
-                languageSource = false;
             }
             else if (!APIManager.IsLanguageExists(LanguageSource))
             {
@@ -200,7 +196,6 @@ namespace GARRETEC.API
                 GARRETEC.API.Framework.ExceptionHandlingManager.InitError(e, ErrorCodes.WrongLanguageId);
                 e.Message = string.Format(e.Message, "Language Source");
                 error.Add(e);
-                languageSource = false;
             }
 
             // DateTime.MinValue is what this field holds when no value was sent.

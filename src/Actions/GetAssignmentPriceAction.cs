@@ -19,8 +19,6 @@ namespace GARRETEC.API.Actions
         /// Load the assignment price and its currency from the DB
         protected override void execute(GetAssignmentPriceRequest request, GetAssignmentPriceResponse response)
         {
-            double price = 0.0d;
-
             DB.DBProvider dbProvider = new DB.DBProvider();
 
             using (SqlDataReader reader = dbProvider.ExecuteReader("bms_API_GetAssignmentPrice", CommandType.StoredProcedure,

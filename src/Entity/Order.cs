@@ -300,7 +300,7 @@ namespace GARRETEC.API.Entity
             SqlParameter orderIdParam = new SqlParameter("@orderId", this.Id);
             orderIdParam.Direction = ParameterDirection.Output;
 
-            object economyProductId = new object();
+            object economyProductId;
 
             // An economy product id of 0 or below means none and goes to the database as NULL
             // instead of the number.
@@ -487,19 +487,10 @@ namespace GARRETEC.API.Entity
             // The remaining flag columns are read as int; any value above 0 means true, and 0 or
             // below means false.
             if(dataRecord["EnableAgitoTranslate"] != DBNull.Value)
-            {
-                int EnableAgitoTranslate = (int)dataRecord["EnableAgitoTranslate"];
-                order.EnableAgitoTranslate = (EnableAgitoTranslate <= 0) ? false : true;
-            }
+                order.EnableAgitoTranslate = (int)dataRecord["EnableAgitoTranslate"] > 0;
 
             if (dataRecord["EnforceAgitoTranslate"] != DBNull.Value)
-            {
-                int EnforceAgitoTranslate = (int)dataRecord["EnforceAgitoTranslate"];
-                order.EnforceAgitoTranslate = (EnforceAgitoTranslate <= 0) ? false : true;
-            }
-
-            if (dataRecord["FullServiceCompanyID"] != DBNull.Value)
-                order.FullServiceCompanyId = (int)dataRecord["FullServiceCompanyID"];
+                order.EnforceAgitoTranslate = (int)dataRecord["EnforceAgitoTranslate"] > 0;
 
             if (dataRecord["FullServiceCompanyID"] != DBNull.Value)
                 order.FullServiceCompanyId = (int)dataRecord["FullServiceCompanyID"];

@@ -64,14 +64,13 @@ namespace GARRETEC.API.Entity
 		//password and that has not yet been downloaded
 		public static string GetData(string email, string password)
 		{
-			User u = new User (email, password);
-			StringBuilder XML = new StringBuilder();
+			User user = new User (email, password);
 			// An unknown user (Id 0) yields an empty string without querying projects.
-			if (u.Id != 0 )
+			if (user.Id != 0 )
 			{
-				return GetData(u.Id);
+				return GetData(user.Id);
 			}
-			return XML.ToString();
+			return string.Empty;
 		}
 
 		//get an XML that contains information of all finished projects by a customer with userID and that

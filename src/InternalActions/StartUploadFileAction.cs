@@ -36,8 +36,6 @@ namespace GARRETEC.API.InternalActions
                 Directory.CreateDirectory(temporaryStorageFolder);
             }
 
-            FileStream writeStream = null;
-
             if (File.Exists(filePath))
             {
                 File.Delete(filePath);

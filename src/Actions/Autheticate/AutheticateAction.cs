@@ -39,7 +39,6 @@ namespace GARRETEC.API.Actions.Autheticate
         {
             DBProvider dbprovider = new DBProvider();
             
-            SqlParameter p_session = new SqlParameter("@SessionID", request.SessionID);
             GARRETEC.Frontend.FrontendSession.SessionPersistence session = new GARRETEC.Frontend.FrontendSession.SessionPersistence();
             GARRETEC.Frontend.FrontendSession.mySession myfesession = session.LoadSession(request.SessionID, dbprovider.DBConnection.ConnectionString, 180);
 

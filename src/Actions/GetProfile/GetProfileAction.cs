@@ -33,17 +33,11 @@ namespace GARRETEC.API.Actions.GetProfile
 				if (table.Rows.Count == 0)
 					response.Profile = null;
 				else
-				{
-					Profile profilePat = DataAdapter.GetProfileBMS(table);
-					response.Profile = profilePat;
-				}
+					response.Profile = DataAdapter.GetProfileBMS(table);
 			
 			}
 			else
-			{
-				Profile profilePat = DataAdapter.GetProfile(table);
-				response.Profile = profilePat;
-			}
+				response.Profile = DataAdapter.GetProfile(table);
 		}
 
 		/// <summary>
