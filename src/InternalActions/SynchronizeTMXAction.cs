@@ -40,7 +40,7 @@ namespace GARRETEC.API.InternalActions
             #region Add tm database to DB
 
             BMSTMDatabase tmdb = new BMSTMDatabase();
-            ((ResourceInfo)tmdb).Guid = Guid.Empty;
+            tmdb.Guid = Guid.Empty;
             tmdb.SourceLanguageID = job.SourceLanguageID;            
             tmdb.TargetLanguageID = job.TargetLanguageID;
             tmdb.CompanyID = job.CompanyID;
@@ -88,7 +88,7 @@ namespace GARRETEC.API.InternalActions
             DBProvider prov = new DBProvider();
             SqlParameter id = new SqlParameter("@id", SqlDbType.Int);
             id.Direction = ParameterDirection.Output;            
-            SqlParameter tmxguid = new SqlParameter("@TMXGuid", ((ResourceInfo)tmdb).Guid != Guid.Empty ? ((ResourceInfo)tmdb).Guid : (object)DBNull.Value);
+            SqlParameter tmxguid = new SqlParameter("@TMXGuid", tmdb.Guid != Guid.Empty ? tmdb.Guid : (object)DBNull.Value);
             try
             {
                 prov.ExecuteNonQuery("bms_spAddTMDatabase", CommandType.StoredProcedure, id,
